@@ -83,7 +83,7 @@ namespace Frameworkv3
 			Graphics.RenderState.ZBufferEnable = true;
 
 			// create the spritebatcher, and tell what spriteset to use
-			this.Sprite = new Sprite(this.Graphics);
+			this.Sprite = new Microsoft.DirectX.Direct3D.Sprite(this.Graphics);
 			spriteset = options.SpriteSet;
 		}
 

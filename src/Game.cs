@@ -38,6 +38,7 @@ namespace Frameworkv3
 
 	public Game()
 	{
+	    InitializeComponent();
 	    // The window size follows the mode picked in the setup dialog, so options must be set
 	    // before construction.
 	    ClientSize = new System.Drawing.Size(options.GraphicsMode.Width, options.GraphicsMode.Height);
