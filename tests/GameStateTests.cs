@@ -258,16 +258,17 @@ namespace GSS3K.Tests
 		{
 			Frameworkv3.Timer timer = new Frameworkv3.Timer();
 			Thread.Sleep(100);
-			Assert.InRange(timer.Elapsed(), 0.09f, 0.2f);
+			Assert.InRange(timer.Elapsed(), 0.09f, 0.4f);
 			timer.Pause();
-			Thread.Sleep(200);
+			Thread.Sleep(300);
 			float paused = timer.Time();
-			Thread.Sleep(100);
+			Thread.Sleep(300);
 			Assert.Equal(paused, timer.Time());
 			timer.Unpause();
 			Thread.Sleep(100);
-			Assert.InRange(timer.Elapsed(), 0.09f, 0.2f);
-			Assert.InRange(timer.Time(), 0.18f, 0.35f);
+			// Counting the 0.6 seconds paused would put both past these bounds.
+			Assert.InRange(timer.Elapsed(), 0.09f, 0.55f);
+			Assert.InRange(timer.Time(), 0.18f, 0.75f);
 		}
 	}
 }

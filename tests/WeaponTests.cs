@@ -30,8 +30,13 @@ namespace GSS3K.Tests
 				Assert.Equal(player.X, first.X);
 				Assert.True(first.VY < 0 && first.VX == 0 && first.Damage > 0);
 
-				Frames(play, 0.45);
+				// The second shot comes when the delay has run, and not before.
+				float due = player.NextFire;
+				Frameworkv3.Timer timer = Field<Frameworkv3.Timer>(play, "timer");
+				while (projectiles.Cast<Projectile>().Count(p => p.Owner == player) == 1 && timer.Time() < due + 1)
+					Assert.Null(Frame(play));
 				Assert.Equal(2, projectiles.Cast<Projectile>().Count(p => p.Owner == player));
+				Assert.True(player.NextFire >= due + player.CurrentWeapon.Delay - 0.001f);
 				Assert.True(first.Y < player.Y - 100);
 				Send(game, WM_KEYUP, Keys.Space);
 				Frames(play, 0.4);
