@@ -140,8 +140,11 @@ namespace Microsoft.DirectX.Direct3D
 		public RenderStates RenderState = new RenderStates();
 		public VertexFormats VertexFormat;
 
+		// GDI+ never loses its device, so these two are never raised.
+#pragma warning disable 67
 		public event EventHandler DeviceLost;
 		public event EventHandler DeviceReset;
+#pragma warning restore 67
 		public event EventHandler Disposing;
 		public event CancelEventHandler DeviceResizing;
 
