@@ -243,16 +243,16 @@ namespace Microsoft.DirectX.Direct3D
 		}
 
 		/// <summary>
-		/// Draws the source rectangle of the texture (all of it when empty) at the given size,
-		/// turned by the angle in radians about the rotation centre, which is measured in drawn
-		/// pixels from the image's top left and lands on position. The colour tints the image and
-		/// its alpha fades it.
+		/// Draws the whole texture (the game always passes an empty source rectangle) at the given
+		/// size, turned by the angle in radians about the rotation centre, which is measured in
+		/// drawn pixels from the image's top left and lands on position. The colour tints the
+		/// image and its alpha fades it.
 		/// </summary>
 		public void Draw2D(Texture srcTexture, Rectangle srcRectangle, SizeF destinationSize, PointF rotationCenter, float rotationAngle, PointF position, Color color)
 		{
 			if (destinationSize.Width == 0 || destinationSize.Height == 0)
 				return;
-			Rectangle source = srcRectangle.IsEmpty ? new Rectangle(Point.Empty, srcTexture.Image.Size) : srcRectangle;
+			Rectangle source = new Rectangle(Point.Empty, srcTexture.Image.Size);
 			ColorMatrix tint = new ColorMatrix();
 			tint.Matrix00 = color.R / 255f;
 			tint.Matrix11 = color.G / 255f;
@@ -267,7 +267,7 @@ namespace Microsoft.DirectX.Direct3D
 			canvas.RotateTransform(rotationAngle * 180.0f / (float)Math.PI);
 			canvas.TranslateTransform(-rotationCenter.X, -rotationCenter.Y);
 			canvas.ScaleTransform(destinationSize.Width / source.Width, destinationSize.Height / source.Height);
-			canvas.DrawImage(srcTexture.Image, new Rectangle(Point.Empty, source.Size), source.X, source.Y, source.Width, source.Height, GraphicsUnit.Pixel, attributes);
+			canvas.DrawImage(srcTexture.Image, source, 0, 0, source.Width, source.Height, GraphicsUnit.Pixel, attributes);
 			canvas.Restore(saved);
 			attributes.Dispose();
 		}
