@@ -212,6 +212,10 @@ namespace GSS3K.Tests
 				Field<Spaceship>(play, "player").Score = 500;
 				Assert.Null(Frames(play, 0.1));
 				Assert.True(play.Paused);
+				Assert.Null(Tap(play, Keys.P));
+				Assert.True(play.Paused);
+				Assert.True(MessagePixels(play, 0, 255, 0) > 50);
+				Assert.Equal(0, MessagePixels(play, 255, 0, 0));
 				Assert.IsType<GSS3KIntro>(HoldN(game, play).NextState);
 
 				play = new GSS3KGame();
@@ -220,8 +224,26 @@ namespace GSS3K.Tests
 				player.Energy = 0;
 				Assert.Null(Frames(play, 0.1));
 				Assert.True(play.Paused);
+				Assert.Null(Tap(play, Keys.P));
+				Assert.True(play.Paused);
+				Assert.True(MessagePixels(play, 255, 0, 0) > 50);
+				Assert.Equal(0, MessagePixels(play, 0, 255, 0));
 				Assert.IsType<GSS3KIntro>(HoldN(game, play).NextState);
 			});
+		}
+
+		/// <summary>
+		/// Pixels of the message's colour (WINNER! lime, YOU FAIL! red) in the middle of the screen.
+		/// </summary>
+		private static int MessagePixels(GSS3KGame play, int r, int g, int b)
+		{
+			play.Render();
+			int lit = 0;
+			for (int x = 200; x < 600; x++)
+				for (int y = 240; y < 360; y++)
+					if (Pixel(x, y) == System.Drawing.Color.FromArgb(r, g, b))
+						lit++;
+			return lit;
 		}
 
 		private static GameStateChange HoldN(Game game, GSS3KGame play)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Concurrent;
 using System.Drawing;
 using System.Reflection;
@@ -72,6 +73,8 @@ namespace GSS3K.Tests
 				game.Show();
 				graphics = Game.devices.Graphics;
 			}
+			game.Activate();
+			game.Focus();
 			for (int i = 0; i < 500 && !game.Focused; i++)
 			{
 				Application.DoEvents();
@@ -122,6 +125,19 @@ namespace GSS3K.Tests
 			return change;
 		}
 
+		/// <summary>
+		/// A game past its first frame, with its first wave and their shots taken away.
+		/// </summary>
+		public static GSS3KGame PlayWithoutEnemies()
+		{
+			GSS3KGame play = new GSS3KGame();
+			Assert.Null(Frame(play));
+			ArrayList ships = Field<ArrayList>(play, "ships");
+			ships.RemoveRange(1, ships.Count - 1);
+			Field<ArrayList>(play, "projectiles").Clear();
+			return play;
+		}
+
 		public static Color Pixel(int x, int y)
 		{
 			return Game.devices.Graphics.BackBuffer.GetPixel(x, y);
@@ -133,6 +149,19 @@ namespace GSS3K.Tests
 		public static T Field<T>(object owner, string name)
 		{
 			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		}
+
+		public static void SetField(object owner, string name, object value)
+		{
+			owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(owner, value);
+		}
+
+		/// <summary>
+		/// Calls a protected or private method of the game's own classes.
+		/// </summary>
+		public static object Call(object owner, string name, params object[] args)
+		{
+			return owner.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
 		}
 	}
 }

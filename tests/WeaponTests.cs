@@ -154,19 +154,6 @@ namespace GSS3K.Tests
 			});
 		}
 
-		/// <summary>
-		/// A game past its first frame, with its first wave and their shots taken away.
-		/// </summary>
-		private static GSS3KGame PlayWithoutEnemies()
-		{
-			GSS3KGame play = new GSS3KGame();
-			Assert.Null(Frame(play));
-			ArrayList ships = Field<ArrayList>(play, "ships");
-			ships.RemoveRange(1, ships.Count - 1);
-			Field<ArrayList>(play, "projectiles").Clear();
-			return play;
-		}
-
 		private static int WeaponNamePixels(GSS3KGame play)
 		{
 			play.Render();
