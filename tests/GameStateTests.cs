@@ -84,7 +84,7 @@ namespace GSS3K.Tests
 		{
 			Run(game =>
 			{
-				typeof(Game).GetMethod("AddState", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(game, new object[] { new GSS3KHelp() });
+				Call(game, "AddState", new GSS3KHelp());
 				game.BeginInvoke((Action)game.Close);
 				game.Run();
 				Assert.True(game.Visible);

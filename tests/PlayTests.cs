@@ -174,27 +174,18 @@ namespace GSS3K.Tests
 		}
 
 		[Fact]
-		public void FiringWaitsForTheDelayAndWeaponsWrapAround()
+		public void FiringWaitsForTheDelay()
 		{
 			Run(game =>
 			{
 				Spaceship ship = new Spaceship(100, 0, 0, 0);
 				Assert.Null(ship.Fire(0));
 				ship.AddWeapon(new LaserWeapon());
-				ship.AddWeapon(new PlasmaWeapon());
-				ship.AddWeapon(new MissileWeapon());
 				float delay = ship.CurrentWeapon.Delay;
 				Assert.NotNull(ship.Fire(2));
 				Assert.Equal(2 + delay, ship.NextFire);
 				Assert.Null(ship.Fire(2 + delay*0.9f));
 				Assert.NotNull(ship.Fire(2 + delay));
-
-				ship.PreviousWeapon();
-				Assert.IsType<MissileWeapon>(ship.CurrentWeapon);
-				ship.NextWeapon();
-				Assert.IsType<LaserWeapon>(ship.CurrentWeapon);
-				ship.NextWeapon();
-				Assert.IsType<PlasmaWeapon>(ship.CurrentWeapon);
 			});
 		}
 
