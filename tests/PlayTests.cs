@@ -122,7 +122,9 @@ namespace GSS3K.Tests
 				Assert.DoesNotContain(enemy, ships.Cast<Spaceship>());
 				Assert.Equal(20*Game.options.SpriteScore, player.Score);
 
-				// A ship that survives the crash gets the score of the player it destroyed.
+				// A ship that survives the crash gets the score of the player it destroyed. The wreck
+				// may have dropped a powerup on the player, which would refill its energy.
+				Field<ArrayList>(play, "powerups").Clear();
 				player.Shields = 0;
 				player.Energy = 10;
 				player.Score = 7;
