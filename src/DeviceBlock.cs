@@ -99,6 +99,7 @@ namespace Frameworkv3
 			// Background lets input be read even while the game window lacks focus.
 			Keyboard.SetCooperativeLevel(game, CooperativeLevelFlags.NonExclusive | 
                 CooperativeLevelFlags.Background);
+			Keyboard.SetDataFormat(DeviceDataFormat.Keyboard);
 			Keyboard.Acquire();
 		}
 

@@ -762,7 +762,7 @@ namespace Frameworkv3
 					{
 						// can't collide with something you own,
 						// or something that's destroyed
-						if((p.Destroyed == false) && s != p.Owner)
+						if((p.Destroyed == false) && (s.Destroyed == false) && s != p.Owner)
 						{
 							// apply health damage
 							if(s.Collide(p))

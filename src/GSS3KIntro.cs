@@ -57,9 +57,10 @@ namespace Frameworkv3
 		// characters per second.
 		next += .10f;
 
-		// Stopping first restarts the beep from its beginning when characters come faster than the
-		// sound lasts.
+		// Stopping and rewinding first restarts the beep from its beginning when characters come
+		// faster than the sound lasts.
 		beep.Stop();
+		beep.SetCurrentPosition(0);
 		beep.Play(0, 0);		
 	    }
 

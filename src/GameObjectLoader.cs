@@ -647,6 +647,8 @@ namespace Frameworkv3
 			   return new SecondaryBuffer(filename, buffer, Game.devices.Sound);
 		  }
 
+		  private static Random rand = new Random();
+
 		  /// <summary>
 		  /// Rolls 0 to 19. Energy gets 10 of 20 (50%), shield 3 (15%), speed 4 (20%) and weapon 3
 		  /// (15%). Since Next(20) never returns 20, the final null is never reached. To change the
@@ -654,9 +656,7 @@ namespace Frameworkv3
 		  /// </summary>
 		  public static Powerup RandomPowerup()
 		  {
-		    // A new Random is seeded from the clock, so calls made very close together can return
-		    // the same kind of power-up.
-		    Random rand = new Random();
+		    // One shared Random, so drops made within the same clock tick still differ.
 		    int num = rand.Next(20);
 		    if (num < 10)
 		    {

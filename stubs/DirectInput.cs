@@ -20,7 +20,7 @@ namespace Microsoft.DirectX.DirectInput
 	}
 
 	[Flags] public enum CooperativeLevelFlags { Exclusive = 1, NonExclusive = 2, Background = 8 }
-	public enum DeviceDataFormat { Mouse, Joystick }
+	public enum DeviceDataFormat { Keyboard, Mouse, Joystick }
 	public enum DeviceClass { GameControl = 4 }
 	[Flags] public enum EnumDevicesFlags { AttachedOnly = 1, ForceFeedback = 0x100 }
 	[Flags] public enum DeviceObjectTypeFlags { Axis = 3 }

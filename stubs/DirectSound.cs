@@ -77,6 +77,13 @@ namespace Microsoft.DirectX.DirectSound
 		}
 
 		/// <summary>
+		/// Play here always starts from the beginning, so there is no play position to move.
+		/// </summary>
+		public void SetCurrentPosition(int newPosition)
+		{
+		}
+
+		/// <summary>
 		/// A sound played once stops playing when its length has passed.
 		/// </summary>
 		public BufferStatus Status

@@ -104,7 +104,9 @@ namespace GSS3K.Tests
 				weak.Y = strong.Y = -200;
 				ships.Add(weak);
 				ships.Add(strong);
-				foreach (Spaceship target in new[] { weak, strong })
+				// Two shots on the weak one: the second finds it destroyed, so it neither scores again
+				// nor is used up.
+				foreach (Spaceship target in new[] { weak, weak, strong })
 				{
 					Projectile shot = player.CurrentWeapon.Fire(player)[0];
 					shot.X = target.X;
@@ -117,6 +119,7 @@ namespace GSS3K.Tests
 				Assert.Contains(strong, ships.Cast<Spaceship>());
 				Assert.Equal(GameObjectLoader.Enemy2.Energy - 5, strong.Energy);
 				Assert.Equal(weak.Score*Game.options.SpriteScore, player.Score);
+				Assert.Single(projectiles.Cast<Projectile>(), p => p.Owner == player);
 				Assert.Contains(GameObjectLoader.Explosions, sound => sound.Status.Playing);
 				Assert.True(Tap(play, Keys.Escape).Terminated);
 			});
