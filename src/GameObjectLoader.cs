@@ -60,11 +60,18 @@ namespace Frameworkv3
         }
 
         /// <summary>
-        /// Only spriteset values 1 to 3 set anything. Any other value leaves every object as it
-        /// was. The player's speed and size are the only values taken from speedset and sizeset.
+        /// The ships' weapons from the previous load are dropped first. Only spriteset values 1 to 3
+        /// set anything else; any other value leaves the rest of every object as it was. The
+        /// player's speed and size are the only values taken from speedset and sizeset.
         /// </summary>
         public static void LoadObjects(int spriteset, int speedset, int sizeset) // 1 is normal, 2 is BB, 3 is MLP
         {
+            Player.ClearWeapons();
+            foreach (Spaceship enemy in Enemies)
+            {
+                enemy.ClearWeapons();
+            }
+
             // speedset 2 gives 400, speedset 3 gives 50, and any other value gives 200.
             float speed;
             if (speedset == 2)
@@ -103,8 +110,6 @@ namespace Frameworkv3
                 }
                 Player.Speed = speed;
                 Player.Center();
-                // The ships are static and never cleared, so each call to LoadObjects adds one
-                // more weapon to the same ship.
                 Player.AddWeapon(new LaserWeapon());
 
                 Enemy0.Texture = ShipTextures[1];
@@ -360,11 +365,13 @@ namespace Frameworkv3
         }
 
 		  /// <summary>
-		  /// Builds every texture array for one theme. For any spriteset other than 1 to 3, the
-		  /// arrays keep their previous contents, or stay null on the first call.
+		  /// Frees the previous theme's textures, then builds every texture array for one theme. For
+		  /// any spriteset other than 1 to 3, the arrays keep their previous, freed contents, or stay
+		  /// null on the first call.
 		  /// </summary>
 		  private static void LoadTextures(int spriteset)
 		  {
+            DisposeAll(ShipTextures, ShipTexturesB, ProjectileTextures, BubbleProjectileTextures, PowerupTextures, PowerBars, GameScreens);
             if (spriteset == 1)
             {
                 ShipTextures = new Texture[3];
@@ -496,10 +503,12 @@ namespace Frameworkv3
 
 		  /// <summary>
 		  /// Each theme gives every array the same length: 4 bloops, 7 firing sounds, 1 music track
-		  /// and 3 explosions. Code that picks sounds by index relies on those lengths.
+		  /// and 3 explosions. Code that picks sounds by index relies on those lengths. The previous
+		  /// theme's buffers are freed first.
 		  /// </summary>
 		  private static void LoadSounds(int spriteset)
 		  {
+            DisposeAll(Bloops, FiringSounds, Music, Explosions);
 		    if (spriteset == 1)
             {
                 Bloops = new SecondaryBuffer[4];
@@ -645,6 +654,24 @@ namespace Frameworkv3
             buffer.ControlVolume = true;
 			   // Needs Game.devices.Sound to be created before any sound is loaded.
 			   return new SecondaryBuffer(filename, buffer, Game.devices.Sound);
+		  }
+
+		  /// <summary>
+		  /// Frees every texture or sound buffer of the given arrays; null arrays, not yet loaded,
+		  /// are skipped.
+		  /// </summary>
+		  private static void DisposeAll(params IDisposable[][] sets)
+		  {
+            foreach (IDisposable[] set in sets)
+            {
+                if (set != null)
+                {
+                    foreach (IDisposable resource in set)
+                    {
+                        resource.Dispose();
+                    }
+                }
+            }
 		  }
 
 		  private static Random rand = new Random();

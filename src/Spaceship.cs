@@ -131,6 +131,15 @@ namespace Frameworkv3
 		{
 			weapons.Add(weapon); 
 		}
+
+		/// <summary>
+		/// Drops every weapon. Clones made before keep the list they shared with this ship.
+		/// </summary>
+		public void ClearWeapons()
+		{
+			weapons = new ArrayList();
+			currentweapon = 0;
+		}
 		
 		// Fire projectiles!
 		public Projectile[] Fire(float time)

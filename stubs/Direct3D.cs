@@ -98,7 +98,7 @@ namespace Microsoft.DirectX.Direct3D
 		public int Height;
 	}
 
-	public class Texture
+	public class Texture : IDisposable
 	{
 		internal Bitmap Image;
 
@@ -110,6 +110,11 @@ namespace Microsoft.DirectX.Direct3D
 		public SurfaceDescription GetLevelDescription(int level)
 		{
 			return new SurfaceDescription { Width = Image.Width, Height = Image.Height };
+		}
+
+		public void Dispose()
+		{
+			Image.Dispose();
 		}
 	}
 

@@ -29,7 +29,7 @@ namespace Microsoft.DirectX.DirectSound
 		public bool Looping;
 	}
 
-	public class SecondaryBuffer
+	public class SecondaryBuffer : IDisposable
 	{
 		private double length;		// seconds of sound in the file
 		private DateTime started;
@@ -74,6 +74,14 @@ namespace Microsoft.DirectX.DirectSound
 		{
 			playing = false;
 			looping = false;
+		}
+
+		/// <summary>
+		/// No audio is held, so a freed buffer only stops playing.
+		/// </summary>
+		public void Dispose()
+		{
+			Stop();
 		}
 
 		/// <summary>
