@@ -60,16 +60,19 @@ namespace Frameworkv3
         }
 
         /// <summary>
-        /// The ships' weapons from the previous load are dropped first. Only spriteset values 1 to 3
-        /// set anything else; any other value leaves the rest of every object as it was. The
-        /// player's speed and size are the only values taken from speedset and sizeset.
+        /// Only spriteset values 1 to 3 set anything, and they first drop the ships' weapons from
+        /// the previous load. Any other value leaves every object as it was. The player's speed and
+        /// size are the only values taken from speedset and sizeset.
         /// </summary>
         public static void LoadObjects(int spriteset, int speedset, int sizeset) // 1 is normal, 2 is BB, 3 is MLP
         {
-            Player.ClearWeapons();
-            foreach (Spaceship enemy in Enemies)
+            if (spriteset >= 1 && spriteset <= 3)
             {
-                enemy.ClearWeapons();
+                Player.ClearWeapons();
+                foreach (Spaceship enemy in Enemies)
+                {
+                    enemy.ClearWeapons();
+                }
             }
 
             // speedset 2 gives 400, speedset 3 gives 50, and any other value gives 200.
@@ -366,12 +369,15 @@ namespace Frameworkv3
 
 		  /// <summary>
 		  /// Frees the previous theme's textures, then builds every texture array for one theme. For
-		  /// any spriteset other than 1 to 3, the arrays keep their previous, freed contents, or stay
-		  /// null on the first call.
+		  /// any spriteset other than 1 to 3, nothing is freed and the arrays keep their previous
+		  /// contents, or stay null on the first call.
 		  /// </summary>
 		  private static void LoadTextures(int spriteset)
 		  {
-            DisposeAll(ShipTextures, ShipTexturesB, ProjectileTextures, BubbleProjectileTextures, PowerupTextures, PowerBars, GameScreens);
+            if (spriteset >= 1 && spriteset <= 3)
+            {
+                DisposeAll(ShipTextures, ShipTexturesB, ProjectileTextures, BubbleProjectileTextures, PowerupTextures, PowerBars, GameScreens);
+            }
             if (spriteset == 1)
             {
                 ShipTextures = new Texture[3];
@@ -504,11 +510,14 @@ namespace Frameworkv3
 		  /// <summary>
 		  /// Each theme gives every array the same length: 4 bloops, 7 firing sounds, 1 music track
 		  /// and 3 explosions. Code that picks sounds by index relies on those lengths. The previous
-		  /// theme's buffers are freed first.
+		  /// theme's buffers are freed first; any other spriteset frees and loads nothing.
 		  /// </summary>
 		  private static void LoadSounds(int spriteset)
 		  {
-            DisposeAll(Bloops, FiringSounds, Music, Explosions);
+            if (spriteset >= 1 && spriteset <= 3)
+            {
+                DisposeAll(Bloops, FiringSounds, Music, Explosions);
+            }
 		    if (spriteset == 1)
             {
                 Bloops = new SecondaryBuffer[4];
