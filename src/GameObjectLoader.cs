@@ -121,42 +121,42 @@ namespace Frameworkv3
                 Enemy0.Center();
                 // Pi radians is a half turn, so every enemy is drawn rotated 180 degrees from an
                 // unrotated sprite.
-                Enemy0.Angle = 3.1415927f;
+                Enemy0.Angle = (float)Math.PI;
                 Enemy0.AddWeapon(new LaserWeapon());
                 
                 Enemy1.Texture = ShipTextures[1];
                 Enemy1.FireText = ShipTexturesB[1];
                 Enemy1.Scale = 0.25f;
                 Enemy1.Center();
-                Enemy1.Angle = 3.1415927f;
+                Enemy1.Angle = (float)Math.PI;
                 Enemy1.AddWeapon(new PlasmaWeapon());
                 
                 Enemy2.Texture = ShipTextures[2];
                 Enemy2.FireText = ShipTexturesB[2];
                 Enemy2.Scale = 0.25f;
                 Enemy2.Center();
-                Enemy2.Angle = 3.1415927f;
+                Enemy2.Angle = (float)Math.PI;
                 Enemy2.AddWeapon(new LaserSpreadWeapon());
 
                 Enemy3.Texture = ShipTextures[2];
                 Enemy3.FireText = ShipTexturesB[2];
                 Enemy3.Scale = 0.25f;
                 Enemy3.Center();
-                Enemy3.Angle = 3.1415927f;
+                Enemy3.Angle = (float)Math.PI;
                 Enemy3.AddWeapon(new LaserWeapon());
 
                 Enemy4.Texture = ShipTextures[1];
                 Enemy4.FireText = ShipTextures[1];
                 Enemy4.Scale = 0.25f;
                 Enemy4.Center();
-                Enemy4.Angle = 3.1415927f;
+                Enemy4.Angle = (float)Math.PI;
                 Enemy4.AddWeapon(new PlasmaWeapon());
 
                 Enemy5.Texture = ShipTextures[2];
                 Enemy5.FireText = ShipTextures[2];
                 Enemy5.Scale = 0.25f;
                 Enemy5.Center();
-                Enemy5.Angle = 3.1415927f;
+                Enemy5.Angle = (float)Math.PI;
                 Enemy5.AddWeapon(new LaserSpreadWeapon());
 
                 Laser.Texture = ProjectileTextures[0];
@@ -209,42 +209,42 @@ namespace Frameworkv3
                 Enemy0.FireText = ShipTexturesB[1];
                 Enemy0.Scale = 1;
                 Enemy0.Center();
-                Enemy0.Angle = 3.1415927f;
+                Enemy0.Angle = (float)Math.PI;
                 Enemy0.AddWeapon(new LaserWeapon());
 
                 Enemy1.Texture = ShipTextures[2];
                 Enemy1.FireText = ShipTexturesB[2];
                 Enemy1.Scale = 1;
                 Enemy1.Center();
-                Enemy1.Angle = 3.1415927f;
+                Enemy1.Angle = (float)Math.PI;
                 Enemy1.AddWeapon(new PlasmaWeapon());
 
                 Enemy2.Texture = ShipTextures[3];
                 Enemy2.FireText = ShipTexturesB[3];
                 Enemy2.Scale = 1;
                 Enemy2.Center();
-                Enemy2.Angle = 3.1415927f;
+                Enemy2.Angle = (float)Math.PI;
                 Enemy2.AddWeapon(new LaserSpreadWeapon());
 
                 Enemy3.Texture = ShipTextures[4];
                 Enemy3.FireText = ShipTexturesB[4];
                 Enemy3.Scale = 1;
                 Enemy3.Center();
-                Enemy3.Angle = 3.1415927f;
+                Enemy3.Angle = (float)Math.PI;
                 Enemy3.AddWeapon(new DoublePlasmaWeapon());
 
                 Enemy4.Texture = ShipTextures[5];
                 Enemy4.FireText = ShipTexturesB[5];
                 Enemy4.Scale = 1;
                 Enemy4.Center();
-                Enemy4.Angle = 3.1415927f;
+                Enemy4.Angle = (float)Math.PI;
                 Enemy4.AddWeapon(new DoubleMissileWeapon());
 
                 Enemy5.Texture = ShipTextures[6];
                 Enemy5.FireText = ShipTexturesB[6];
                 Enemy5.Scale = 1;
                 Enemy5.Center();
-                Enemy5.Angle = 3.1415927f;
+                Enemy5.Angle = (float)Math.PI;
                 // Enemy5 uses index 6, which exists only because this theme's arrays hold 7
                 // textures.
                 Enemy5.AddWeapon(new AnihilatorWeapon());
@@ -298,35 +298,35 @@ namespace Frameworkv3
                 Enemy0.FireText = ShipTexturesB[1];
                 Enemy0.Scale = 1;
                 Enemy0.Center();
-                Enemy0.Angle = 3.1415927f;
+                Enemy0.Angle = (float)Math.PI;
                 Enemy0.AddWeapon(new LaserWeapon());
 
                 Enemy1.Texture = ShipTextures[2];
                 Enemy1.FireText = ShipTexturesB[2];
                 Enemy1.Scale = 1;
                 Enemy1.Center();
-                Enemy1.Angle = 3.1415927f;
+                Enemy1.Angle = (float)Math.PI;
                 Enemy1.AddWeapon(new PlasmaWeapon());
 
                 Enemy2.Texture = ShipTextures[3];
                 Enemy2.FireText = ShipTexturesB[3];
                 Enemy2.Scale = 1;
                 Enemy2.Center();
-                Enemy2.Angle = 3.1415927f;
+                Enemy2.Angle = (float)Math.PI;
                 Enemy2.AddWeapon(new LaserSpreadWeapon());
 
                 Enemy3.Texture = ShipTextures[4];
                 Enemy3.FireText = ShipTexturesB[4];
                 Enemy3.Scale = 1;
                 Enemy3.Center();
-                Enemy3.Angle = 3.1415927f;
+                Enemy3.Angle = (float)Math.PI;
                 Enemy3.AddWeapon(new DoublePlasmaWeapon());
 
                 Enemy4.Texture = ShipTextures[5];
                 Enemy4.FireText = ShipTexturesB[5];
                 Enemy4.Scale = 1;
                 Enemy4.Center();
-                Enemy4.Angle = 3.1415927f;
+                Enemy4.Angle = (float)Math.PI;
                 Enemy4.AddWeapon(new DoubleMissileWeapon());
 
                 // This theme has only 6 ship textures (indexes 0 to 5), so Enemy5 reuses index 5.
@@ -334,7 +334,7 @@ namespace Frameworkv3
                 Enemy5.FireText = ShipTexturesB[5];
                 Enemy5.Scale = 1;
                 Enemy5.Center();
-                Enemy5.Angle = 3.1415927f;
+                Enemy5.Angle = (float)Math.PI;
                 Enemy5.AddWeapon(new AnihilatorWeapon());
 
                 Laser.Texture = ProjectileTextures[0];
