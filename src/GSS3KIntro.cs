@@ -61,7 +61,7 @@ namespace Frameworkv3
 		// faster than the sound lasts.
 		beep.Stop();
 		beep.SetCurrentPosition(0);
-		beep.Play(0, 0);		
+		beep.Play(0, BufferPlayFlags.Default);		
 	    }
 
 	    Thread.Sleep(1);
