@@ -710,15 +710,15 @@ namespace Frameworkv3
 					enemies[0].Y = -500;
 					enemies[0].VY = 200;
 					enemies[1] = (Spaceship)enemies[0].Clone();
-					enemies[1].X = random.Next(-320, 320);;
+					enemies[1].X = random.Next(-320, 320);
 					enemies[2] = (Spaceship)enemies[0].Clone();
-					enemies[2].X = random.Next(-320, 320);;
+					enemies[2].X = random.Next(-320, 320);
 					enemies[3] = (Spaceship)enemies[0].Clone();
-					enemies[3].X = random.Next(-320, 320);;
+					enemies[3].X = random.Next(-320, 320);
 					enemies[4] = (Spaceship)enemies[0].Clone();
-					enemies[4].X = random.Next(-320, 320);;
+					enemies[4].X = random.Next(-320, 320);
 					enemies[5] = (Spaceship)enemies[0].Clone();
-					enemies[5].X = random.Next(-320, 320);;
+					enemies[5].X = random.Next(-320, 320);
 					break;
 			}
 
