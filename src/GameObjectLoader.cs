@@ -693,20 +693,20 @@ namespace Frameworkv3
 		  public static Powerup RandomPowerup()
 		  {
 		    // One shared Random, so drops made within the same clock tick still differ.
-		    int num = rand.Next(20);
-		    if (num < 10)
+		    int roll = rand.Next(20);
+		    if (roll < 10)
 		    {
 			   return new EnergyPowerup();
 		    }
-		    else if (num < 13)
+		    else if (roll < 13)
 		    {
 			   return new ShieldPowerup();
 		    }
-		    else if (num < 17)
+		    else if (roll < 17)
 		    {
 			   return new SpeedPowerup();
 		    }
-		    else if (num < 20)
+		    else if (roll < 20)
 		    {
 			   return new WeaponPowerup();
 		    }
