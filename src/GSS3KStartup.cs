@@ -68,7 +68,7 @@ namespace Frameworkv3
 	    Game.devices.Graphics.BeginScene();
 	    
 	    Game.devices.Graphics.SetTexture(0, loadscreen);
-	    Game.devices.Graphics.VertexFormat = VertexFormats.Transformed | VertexFormats.Texture1 ;
+	    Game.devices.Graphics.VertexFormat = CustomVertex.TransformedTextured.Format;
 	    Game.devices.Graphics.DrawUserPrimitives(PrimitiveType.TriangleStrip, 2, vertexes);	
 
 	    Game.devices.Graphics.EndScene();
