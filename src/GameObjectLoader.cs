@@ -96,7 +96,7 @@ namespace Frameworkv3
             if (spriteset == 1)
             {
                 Player.Texture = ShipTextures[0];
-                Player.FireText = ShipTexturesB[0];
+                Player.FireTexture = ShipTexturesB[0];
                 // In this theme sizeset 2 gives 1, sizeset 3 gives 0.05, and any other value gives
                 // 0.25. This matches the 0.25 scale the enemies use here.
                 if (sizeset == 2)
@@ -116,7 +116,7 @@ namespace Frameworkv3
                 Player.AddWeapon(new LaserWeapon());
 
                 Enemy0.Texture = ShipTextures[1];
-                Enemy0.FireText = ShipTexturesB[1];
+                Enemy0.FireTexture = ShipTexturesB[1];
                 Enemy0.Scale = 0.25f;
                 Enemy0.Center();
                 // Pi radians is a half turn, so every enemy is drawn rotated 180 degrees from an
@@ -125,35 +125,35 @@ namespace Frameworkv3
                 Enemy0.AddWeapon(new LaserWeapon());
                 
                 Enemy1.Texture = ShipTextures[1];
-                Enemy1.FireText = ShipTexturesB[1];
+                Enemy1.FireTexture = ShipTexturesB[1];
                 Enemy1.Scale = 0.25f;
                 Enemy1.Center();
                 Enemy1.Angle = (float)Math.PI;
                 Enemy1.AddWeapon(new PlasmaWeapon());
                 
                 Enemy2.Texture = ShipTextures[2];
-                Enemy2.FireText = ShipTexturesB[2];
+                Enemy2.FireTexture = ShipTexturesB[2];
                 Enemy2.Scale = 0.25f;
                 Enemy2.Center();
                 Enemy2.Angle = (float)Math.PI;
                 Enemy2.AddWeapon(new LaserSpreadWeapon());
 
                 Enemy3.Texture = ShipTextures[2];
-                Enemy3.FireText = ShipTexturesB[2];
+                Enemy3.FireTexture = ShipTexturesB[2];
                 Enemy3.Scale = 0.25f;
                 Enemy3.Center();
                 Enemy3.Angle = (float)Math.PI;
                 Enemy3.AddWeapon(new LaserWeapon());
 
                 Enemy4.Texture = ShipTextures[1];
-                Enemy4.FireText = ShipTextures[1];
+                Enemy4.FireTexture = ShipTextures[1];
                 Enemy4.Scale = 0.25f;
                 Enemy4.Center();
                 Enemy4.Angle = (float)Math.PI;
                 Enemy4.AddWeapon(new PlasmaWeapon());
 
                 Enemy5.Texture = ShipTextures[2];
-                Enemy5.FireText = ShipTextures[2];
+                Enemy5.FireTexture = ShipTextures[2];
                 Enemy5.Scale = 0.25f;
                 Enemy5.Center();
                 Enemy5.Angle = (float)Math.PI;
@@ -186,7 +186,7 @@ namespace Frameworkv3
             else if (spriteset == 2)
             {
                 Player.Texture = ShipTextures[0];
-                Player.FireText = ShipTexturesB[0];
+                Player.FireTexture = ShipTexturesB[0];
                 // In this theme sizeset 2 gives 3, sizeset 3 gives 0.5, and any other value gives
                 // 1.
                 if (sizeset == 2)
@@ -206,42 +206,42 @@ namespace Frameworkv3
                 Player.AddWeapon(new LaserWeapon());
 
                 Enemy0.Texture = ShipTextures[1];
-                Enemy0.FireText = ShipTexturesB[1];
+                Enemy0.FireTexture = ShipTexturesB[1];
                 Enemy0.Scale = 1;
                 Enemy0.Center();
                 Enemy0.Angle = (float)Math.PI;
                 Enemy0.AddWeapon(new LaserWeapon());
 
                 Enemy1.Texture = ShipTextures[2];
-                Enemy1.FireText = ShipTexturesB[2];
+                Enemy1.FireTexture = ShipTexturesB[2];
                 Enemy1.Scale = 1;
                 Enemy1.Center();
                 Enemy1.Angle = (float)Math.PI;
                 Enemy1.AddWeapon(new PlasmaWeapon());
 
                 Enemy2.Texture = ShipTextures[3];
-                Enemy2.FireText = ShipTexturesB[3];
+                Enemy2.FireTexture = ShipTexturesB[3];
                 Enemy2.Scale = 1;
                 Enemy2.Center();
                 Enemy2.Angle = (float)Math.PI;
                 Enemy2.AddWeapon(new LaserSpreadWeapon());
 
                 Enemy3.Texture = ShipTextures[4];
-                Enemy3.FireText = ShipTexturesB[4];
+                Enemy3.FireTexture = ShipTexturesB[4];
                 Enemy3.Scale = 1;
                 Enemy3.Center();
                 Enemy3.Angle = (float)Math.PI;
                 Enemy3.AddWeapon(new DoublePlasmaWeapon());
 
                 Enemy4.Texture = ShipTextures[5];
-                Enemy4.FireText = ShipTexturesB[5];
+                Enemy4.FireTexture = ShipTexturesB[5];
                 Enemy4.Scale = 1;
                 Enemy4.Center();
                 Enemy4.Angle = (float)Math.PI;
                 Enemy4.AddWeapon(new DoubleMissileWeapon());
 
                 Enemy5.Texture = ShipTextures[6];
-                Enemy5.FireText = ShipTexturesB[6];
+                Enemy5.FireTexture = ShipTexturesB[6];
                 Enemy5.Scale = 1;
                 Enemy5.Center();
                 Enemy5.Angle = (float)Math.PI;
@@ -276,7 +276,7 @@ namespace Frameworkv3
             else if (spriteset == 3)
             {
                 Player.Texture = ShipTextures[0];
-                Player.FireText = ShipTexturesB[0];
+                Player.FireTexture = ShipTexturesB[0];
                 // Same size table as the second theme: 3, 0.5, or 1 by default.
                 if (sizeset == 2)
                 {
@@ -295,35 +295,35 @@ namespace Frameworkv3
                 Player.AddWeapon(new LaserWeapon());
 
                 Enemy0.Texture = ShipTextures[1];
-                Enemy0.FireText = ShipTexturesB[1];
+                Enemy0.FireTexture = ShipTexturesB[1];
                 Enemy0.Scale = 1;
                 Enemy0.Center();
                 Enemy0.Angle = (float)Math.PI;
                 Enemy0.AddWeapon(new LaserWeapon());
 
                 Enemy1.Texture = ShipTextures[2];
-                Enemy1.FireText = ShipTexturesB[2];
+                Enemy1.FireTexture = ShipTexturesB[2];
                 Enemy1.Scale = 1;
                 Enemy1.Center();
                 Enemy1.Angle = (float)Math.PI;
                 Enemy1.AddWeapon(new PlasmaWeapon());
 
                 Enemy2.Texture = ShipTextures[3];
-                Enemy2.FireText = ShipTexturesB[3];
+                Enemy2.FireTexture = ShipTexturesB[3];
                 Enemy2.Scale = 1;
                 Enemy2.Center();
                 Enemy2.Angle = (float)Math.PI;
                 Enemy2.AddWeapon(new LaserSpreadWeapon());
 
                 Enemy3.Texture = ShipTextures[4];
-                Enemy3.FireText = ShipTexturesB[4];
+                Enemy3.FireTexture = ShipTexturesB[4];
                 Enemy3.Scale = 1;
                 Enemy3.Center();
                 Enemy3.Angle = (float)Math.PI;
                 Enemy3.AddWeapon(new DoublePlasmaWeapon());
 
                 Enemy4.Texture = ShipTextures[5];
-                Enemy4.FireText = ShipTexturesB[5];
+                Enemy4.FireTexture = ShipTexturesB[5];
                 Enemy4.Scale = 1;
                 Enemy4.Center();
                 Enemy4.Angle = (float)Math.PI;
@@ -331,7 +331,7 @@ namespace Frameworkv3
 
                 // This theme has only 6 ship textures (indexes 0 to 5), so Enemy5 reuses index 5.
                 Enemy5.Texture = ShipTextures[5];
-                Enemy5.FireText = ShipTexturesB[5];
+                Enemy5.FireTexture = ShipTexturesB[5];
                 Enemy5.Scale = 1;
                 Enemy5.Center();
                 Enemy5.Angle = (float)Math.PI;

@@ -10,7 +10,7 @@ namespace Frameworkv3
 	public class Sprite
 	{
 		private Texture texture;
-		private Texture firetext;		// shown by DrawFire: the ship with its flame
+		private Texture firetexture;	// shown by DrawFire: the ship with its flame
 		private float x, y;
 		private float xscale = 1.0f, yscale = 1.0f;
 		private float xanchor = 0.0f, yanchor = 0.0f;
@@ -23,10 +23,10 @@ namespace Frameworkv3
 			set { texture = value; }
 		}
 
-		public Texture FireText
+		public Texture FireTexture
 		{
-			get { return firetext; }
-			set { firetext = value; }
+			get { return firetexture; }
+			set { firetexture = value; }
 		}
 
 		public float X
@@ -102,7 +102,7 @@ namespace Frameworkv3
 
 		public void DrawFire(Microsoft.DirectX.Direct3D.Sprite sprite, Camera camera)
 		{
-			Draw(sprite, camera, firetext);
+			Draw(sprite, camera, firetexture);
 		}
 
 		private void Draw(Microsoft.DirectX.Direct3D.Sprite sprite, Camera camera, Texture image)

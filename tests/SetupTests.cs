@@ -53,7 +53,7 @@ namespace GSS3K.Tests
 					Assert.Equal(set[5], GameObjectLoader.Player.XScale);
 					Assert.Equal(set[5], GameObjectLoader.Player.YScale);
 					Assert.Same(GameObjectLoader.ShipTextures[0], GameObjectLoader.Player.Texture);
-					Assert.Same(GameObjectLoader.ShipTexturesB[0], GameObjectLoader.Player.FireText);
+					Assert.Same(GameObjectLoader.ShipTexturesB[0], GameObjectLoader.Player.FireTexture);
 					Assert.Same(GameObjectLoader.ShipTextures[1], GameObjectLoader.Enemy0.Texture);
 					Assert.Same(GameObjectLoader.ProjectileTextures[0], GameObjectLoader.Laser.Texture);
 					Assert.Same(GameObjectLoader.BubbleProjectileTextures[2], GameObjectLoader.BubbleMissile.Texture);

@@ -84,7 +84,7 @@ namespace GSS3K.Tests
 				Camera screen = new Camera(800, 600, 400, 300);
 				Frameworkv3.Sprite bar = new Frameworkv3.Sprite();
 				bar.Texture = GameObjectLoader.PowerBars[0];
-				bar.FireText = GameObjectLoader.PowerBars[1];
+				bar.FireTexture = GameObjectLoader.PowerBars[1];
 				bar.X = 400;
 				bar.Y = 300;
 				Game.devices.Graphics.Clear(ClearFlags.Target, Color.Black, 1.0f, 0);
