@@ -48,7 +48,7 @@ namespace Frameworkv3
 			set { score = value; }
 		}
 
-		public int Weapons
+		public int WeaponCount
 		{
 			get { return weapons.Count; }
 		}

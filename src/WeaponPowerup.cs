@@ -11,7 +11,7 @@ namespace Frameworkv3
 		{
 			// The new weapon depends on how many the ship already has. With 0, or with 8 or more,
 			// nothing is added.
-			switch(s.Weapons)
+			switch(s.WeaponCount)
 			{
 				case 1:
 				s.AddWeapon(new DoubleLaserWeapon());

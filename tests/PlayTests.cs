@@ -90,7 +90,7 @@ namespace GSS3K.Tests
 					Tuple.Create((Powerup)new EnergyPowerup(), (Func<bool>)(() => player.Energy == 100)),
 					Tuple.Create((Powerup)new ShieldPowerup(), (Func<bool>)(() => player.Shields == 1)),
 					Tuple.Create((Powerup)new SpeedPowerup(), (Func<bool>)(() => player.Speed == GameObjectLoader.Player.Speed + 50)),
-					Tuple.Create((Powerup)new WeaponPowerup(), (Func<bool>)(() => player.CurrentWeapon is LaserWeapon && player.Weapons == 2)),
+					Tuple.Create((Powerup)new WeaponPowerup(), (Func<bool>)(() => player.CurrentWeapon is LaserWeapon && player.WeaponCount == 2)),
 				};
 				foreach (var powerup in cases)
 				{

@@ -134,7 +134,7 @@ namespace GSS3K.Tests
 				ship.AddWeapon(new LaserWeapon());
 				for (int i = 0; i < 8; i++)
 					new WeaponPowerup().DoPowerup(ship);
-				Assert.Equal(8, ship.Weapons);
+				Assert.Equal(8, ship.WeaponCount);
 				string[] names = new string[8];
 				for (int i = 0; i < 8; i++, ship.NextWeapon())
 					names[i] = ship.CurrentWeapon.GetType().Name;
