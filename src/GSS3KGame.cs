@@ -86,7 +86,7 @@ namespace Frameworkv3
 			timer = new Timer();
 
 			// create some of our objects
-			player = (Spaceship)(GameObjectLoader.Player.Clone());
+			player = (Spaceship)GameObjectLoader.Player.Clone();
 			// Inside the ±240 vertical clamp applied each frame. Up moves toward negative Y, so
 			// this starts the player below centre.
 			player.Y = 100;
