@@ -525,10 +525,7 @@ namespace Frameworkv3
                 Bloops[1] = LoadSound("res/bloop2.wav");
                 Bloops[2] = LoadSound("res/bloop3.wav");
                 Bloops[3] = LoadSound("res/BB/Death.wav");
-                // The loop bound must match the array length above. A larger bound would throw an
-                // IndexOutOfRangeException, and a smaller one would leave some buffers at full
-                // volume.
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < Bloops.Length; i++)
                 {
                     // DirectSound volume is in hundredths of a decibel, so -1000 is 10 dB below
                     // full volume.
@@ -543,7 +540,7 @@ namespace Frameworkv3
                 FiringSounds[4] = LoadSound("res/laser5.wav");
                 FiringSounds[5] = LoadSound("res/missile.wav");
                 FiringSounds[6] = LoadSound("res/missile.wav");
-                for (int i = 0; i < 7; i++)
+                for (int i = 0; i < FiringSounds.Length; i++)
                 {
                     FiringSounds[i].Volume = -1000;
                 }
@@ -557,7 +554,7 @@ namespace Frameworkv3
                 Explosions[0] = LoadSound("res/explosion1.wav");
                 Explosions[1] = LoadSound("res/explosion2.wav");
                 Explosions[2] = LoadSound("res/explosion3.wav");
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < Explosions.Length; i++)
                 {
                     Explosions[i].Volume = -1000;
                 }
@@ -569,7 +566,7 @@ namespace Frameworkv3
                 Bloops[1] = LoadSound("res/bloop2.wav");
                 Bloops[2] = LoadSound("res/bloop3.wav");
                 Bloops[3] = LoadSound("res/BB/Death.wav");
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < Bloops.Length; i++)
                 {
                     Bloops[i].Volume = -1000;
                 }
@@ -582,7 +579,7 @@ namespace Frameworkv3
                 FiringSounds[4] = LoadSound("res/laser5.wav");
                 FiringSounds[5] = LoadSound("res/missile.wav");
                 FiringSounds[6] = LoadSound("res/BB/Bubble.wav");
-                for (int i = 0; i < 7; i++)
+                for (int i = 0; i < FiringSounds.Length; i++)
                 {
                     FiringSounds[i].Volume = -1000;
                 }
@@ -595,7 +592,7 @@ namespace Frameworkv3
                 Explosions[0] = LoadSound("res/explosion1.wav");
                 Explosions[1] = LoadSound("res/explosion2.wav");
                 Explosions[2] = LoadSound("res/explosion3.wav");
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < Explosions.Length; i++)
                 {
                     Explosions[i].Volume = -1000;
                 }
@@ -607,7 +604,7 @@ namespace Frameworkv3
                 Bloops[1] = LoadSound("res/bloop2.wav");
                 Bloops[2] = LoadSound("res/bloop3.wav");
                 Bloops[3] = LoadSound("res/BB/Death.wav");
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < Bloops.Length; i++)
                 {
                     Bloops[i].Volume = -1000;
                 }
@@ -622,7 +619,7 @@ namespace Frameworkv3
                 FiringSounds[4] = LoadSound("res/MLP/SFX2.wav");
                 FiringSounds[5] = LoadSound("res/MLP/SFX2.wav");
                 FiringSounds[6] = LoadSound("res/MLP/SFX1.wav");
-                for (int i = 0; i < 7; i++)
+                for (int i = 0; i < FiringSounds.Length; i++)
                 {
                     FiringSounds[i].Volume = -1000;
                 }
@@ -635,7 +632,7 @@ namespace Frameworkv3
                 Explosions[0] = LoadSound("res/explosion1.wav");
                 Explosions[1] = LoadSound("res/explosion2.wav");
                 Explosions[2] = LoadSound("res/explosion3.wav");
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < Explosions.Length; i++)
                 {
                     Explosions[i].Volume = -1000;
                 }
