@@ -618,7 +618,7 @@ namespace Frameworkv3
 		{
 			if(o is Spaceship)
 			{
-				GameObjectLoader.Explosions[random.Next(3)].Play(0, BufferPlayFlags.Default);
+				GameObjectLoader.Explosions[random.Next(GameObjectLoader.Explosions.Length)].Play(0, BufferPlayFlags.Default);
 				// One in five non-player ship deaths drops a random powerup at the wreck's
 				// position.
 				if(random.Next(5) == 0 && (o != player))
@@ -654,7 +654,7 @@ namespace Frameworkv3
 					enemies = new Spaceship[1];
 					// Next(6) picks 0..5, so at least six enemy templates are needed. Later ships
 					// in each case are cloned after enemies[0] is placed.
-					enemies[0] = (Spaceship)GameObjectLoader.Enemies[random.Next(6)].Clone();
+					enemies[0] = (Spaceship)GameObjectLoader.Enemies[random.Next(GameObjectLoader.Enemies.Length)].Clone();
 					enemies[0].X = random.Next(-320, 320);
 					enemies[0].Y = -500;
 					enemies[0].VY = 200;
@@ -663,7 +663,7 @@ namespace Frameworkv3
 					// 2 random ships
 				case 1:
 					enemies = new Spaceship[2];
-					enemies[0] = (Spaceship)GameObjectLoader.Enemies[random.Next(6)].Clone();
+					enemies[0] = (Spaceship)GameObjectLoader.Enemies[random.Next(GameObjectLoader.Enemies.Length)].Clone();
 					enemies[0].X = random.Next(-320, 320);
 					enemies[0].Y = -500;
 					enemies[0].VY = 200;
@@ -674,7 +674,7 @@ namespace Frameworkv3
 					// matched 2 ships
 				case 2:
 					enemies = new Spaceship[3];
-					enemies[0] = (Spaceship)GameObjectLoader.Enemies[random.Next(6)].Clone();
+					enemies[0] = (Spaceship)GameObjectLoader.Enemies[random.Next(GameObjectLoader.Enemies.Length)].Clone();
 					enemies[0].X = random.Next(-320, 320);
 					enemies[0].Y = -500;
 					enemies[0].VY = 200;
@@ -689,7 +689,7 @@ namespace Frameworkv3
 					// tri v
 				case 3:
 					enemies = new Spaceship[3];
-					enemies[0] = (Spaceship)GameObjectLoader.Enemies[random.Next(6)].Clone();
+					enemies[0] = (Spaceship)GameObjectLoader.Enemies[random.Next(GameObjectLoader.Enemies.Length)].Clone();
 					enemies[0].X = random.Next(-320, 320);
 					enemies[0].Y = -500;
 					enemies[0].VY = 200;
@@ -705,7 +705,7 @@ namespace Frameworkv3
 					// swarm
 				case 4:
 					enemies = new Spaceship[6];
-					enemies[0] = (Spaceship)GameObjectLoader.Enemies[random.Next(6)].Clone();
+					enemies[0] = (Spaceship)GameObjectLoader.Enemies[random.Next(GameObjectLoader.Enemies.Length)].Clone();
 					enemies[0].X = random.Next(-320, 320);
 					enemies[0].Y = -500;
 					enemies[0].VY = 200;
