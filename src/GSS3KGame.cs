@@ -652,7 +652,7 @@ namespace Frameworkv3
 					// single enemy
 				case 0:
 					enemies = new Spaceship[1];
-					// Next(6) picks 0..5, so at least six enemy templates are needed. Later ships
+					// Any of the enemy templates may be picked. Later ships
 					// in each case are cloned after enemies[0] is placed.
 					enemies[0] = (Spaceship)GameObjectLoader.Enemies[random.Next(GameObjectLoader.Enemies.Length)].Clone();
 					enemies[0].X = random.Next(-320, 320);
